@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Replays the side camera animations every six seconds from the start of the scene.
+/// </summary>
+public class CameraMove : MonoBehaviour
+{
+    [SerializeField]
+    GameObject FocusPlayerThrow;
+    [SerializeField]
+    GameObject barrale;
+    bool ismove;
+    bool smooth = true;
+    float smoothspeed = 0.125f;
+    Vector3 CameraOffset = new Vector3(0, 1, -9);
+    float speed = 0.125f;
+    void Start()
+    {
+        InvokeRepeating("_play", 0, 6);
+        barrale.transform.forward = transform.forward * speed;
+    }
+    void _play()
+    {
+        // The second Play call in the same frame replaces the first on the same layer.
+        GetComponent<Animator>().Play("LeftSideCameraMove");
+        GetComponent<Animator>().Play("RightSideCameraMove");
+    }
+    
+}
