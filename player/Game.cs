@@ -63,9 +63,10 @@ public static class Game
         return found;
     }
 
-    /// <summary>Presses the ball that can be dragged now, moves the pointer over ten frames and releases.</summary>
+    /// <summary>After a frame, presses the ball that can be dragged now, moves the pointer over ten frames and releases.</summary>
     static void Drag(float x1, float y1, float x2, float y2)
     {
+        Engine.Frame();
         var ball = Engine.Objects.LastOrDefault(g => g.activeInHierarchy && g.GetComponent<Rigidbody>() is Rigidbody body && !body.useGravity
             && g.GetComponents<Component>().Any(c => c.GetType().GetMethod("OnMouseDrag", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) != null));
         if (ball == null) throw new ArgumentException("no ball to drag");
@@ -130,7 +131,7 @@ public static class Game
     {
         var script = Engine.Objects.SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == type);
         if (script == null) throw new ArgumentException("no script " + type);
-        foreach (var f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        foreach (var f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
         {
             object v = f.GetValue(script);
             Console.WriteLine(f.Name + " = " + (v is UnityEngine.Object o ? (o == null ? "none" : o.name)

@@ -12,6 +12,11 @@ public static class Scenes
         switch (scene)
         {
             case "MainMenu": MainMenu(); return true;
+            case "Settings": Menu<SettingsBallontroller>("Sound", "Music"); return true;
+            case "PlayMode": Menu<PlayModeBallController>("BallBase_PlayMode", "TimeBase_PlayMode"); return true;
+            case "Confirmation": Menu<ConfirmationBallController>("Yes", "No"); return true;
+            case "MoreGame": Menu<MenuBallController>("BSR", "BS3D", "BJAR", "CSD3D", "BAL", "CLRJ", "FFL", "SBMB"); return true;
+            case "LoadingScene": LoadingScene(); return true;
             default: return false;
         }
     }
@@ -109,6 +114,22 @@ public static class Scenes
         return shared;
     }
     #endregion
+
+    /// <summary>A menu scene: its ball and its targets in a row; the Sound and Music targets are the
+    /// sound manager's buttons.</summary>
+    static void Menu<TBall>(params string[] targets) where TBall : MonoBehaviour, new()
+    {
+        var bodies = targets.Select((name, i) => Target(name, i * 2 - targets.Length + 1, 2).gameObject).ToArray();
+        Common(bodies.FirstOrDefault(b => b.name == "Sound"), bodies.FirstOrDefault(b => b.name == "Music"));
+        MenuBall<TBall>();
+    }
+
+    static void LoadingScene()
+    {
+        Common();
+        Make("LoadingController").Script<LoadingController>();
+        Make("Spinner").Script<RotationController>();
+    }
 
     static void MainMenu()
     {
