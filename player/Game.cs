@@ -135,7 +135,7 @@ public static class Game
         {
             object v = f.GetValue(script);
             Console.WriteLine(f.Name + " = " + (v is UnityEngine.Object o ? (o == null ? "none" : o.name)
-                : v is Array a ? a.Length + " items" : v));
+                : v is Array a ? a.Length + " items" : v ?? "none"));
         }
     }
 }

@@ -17,6 +17,8 @@ public static class Scenes
             case "Confirmation": Menu<ConfirmationBallController>("Yes", "No"); return true;
             case "MoreGame": Menu<MenuBallController>("BSR", "BS3D", "BJAR", "CSD3D", "BAL", "CLRJ", "FFL", "SBMB"); return true;
             case "LoadingScene": LoadingScene(); return true;
+            case "GamePlay_BallBased": GamePlay(false); return true;
+            case "GamePlay_TimeBased": GamePlay(true); return true;
             default: return false;
         }
     }
@@ -129,6 +131,161 @@ public static class Scenes
         Common();
         Make("LoadingController").Script<LoadingController>();
         Make("Spinner").Script<RotationController>();
+    }
+
+    static GameObject Text(string name, GameObject parent = null, bool active = true)
+    {
+        var go = Make(name, parent: parent, active: active);
+        go.AddComponent<TextMesh>();
+        return go;
+    }
+
+    static GameObject Panel(string name, GameObject parent = null)
+    {
+        var panel = Make(name, parent: parent, active: false);
+        panel.AddComponent<Animator>();
+        return panel;
+    }
+
+    static GameObject Button(string name, GameObject parent = null)
+    {
+        var button = Make(name, parent: parent).Look(name);
+        button.AddComponent<Collider>();
+        button.Script<PointBoardController>();
+        return button;
+    }
+
+    /// <summary>A ball-mode stack: its cans (named Can..., listed first), one of them special, and a shelf.</summary>
+    static GameObject Stack(int number, string special)
+    {
+        var stack = Prefab("Stack" + number);
+        string[] cans = { "Can1", "Can2", special ?? "Can3" };
+        for (int i = 0; i < cans.Length; i++)
+        {
+            var can = Make(cans[i], i - 1, 0, 20, stack).Body().Look("Can");
+            can.Script<HitController>();
+            can.Script<RBController>();
+            if (special == "CanExtraBall" && i == 2) can.Script<ExtraBallCanHitController>();
+            if (special == "CanBlast" && i == 2) can.tag = "BlastBarrel";
+        }
+        Make("Shelf", 0, -1, 20, stack);
+        return stack;
+    }
+
+    /// <summary>A timed-mode barrel worth score, spinning, with a pickup script or none.</summary>
+    static GameObject Barrel(string name, int score, Type pickup = null)
+    {
+        var barrel = Prefab(name).Body().Look(name);
+        barrel.Script<HitController>().Score = score;
+        barrel.Script<RandomRotation>();
+        if (pickup != null) barrel.AddComponent(pickup);
+        return barrel;
+    }
+
+    static void GamePlay(bool timed)
+    {
+        // The board's 3D buttons; Pause sits under a body that the pause panel pushes.
+        var board = Make("PauseBoard", 0, 4, 10).Body(false);
+        var pause = Button("Pause", board);
+        var sound = Button("Sound", board);
+        var music = Button("Music", board);
+        foreach (var name in new[] { "Restart", "Information", "Back" }) Button(name, board);
+        Common(sound, music);
+
+        var shared = Make("VariableManager").Script<VariableManager>();
+        shared.ScoreText = Text("Score");
+        shared.HighScoreText = Text("HighScore");
+        shared.ScoreMultiplierObject = Make("Multiplier", active: false);
+        shared.ScoreMultiplierText = Text("MultiplierText", shared.ScoreMultiplierObject);
+        shared.ExtraBallObject = Make("ExtraBalls", active: false);
+        shared.ExtraBallInBoardText = Text("ExtraBallCount", shared.ExtraBallObject);
+        shared.FrontPanel = Make("FrontPanel", active: false);
+        shared.LeftBalls = Make("LeftBalls").Look("LeftBalls");
+        shared.NewRecord = Make("NewRecord", active: false);
+        shared.LeftBallMaterial = Materials("LeftBalls0", "LeftBalls1", "LeftBalls2", "LeftBalls3", "LeftBalls4", "LeftBalls5");
+        shared.ExtraBallParticle = Prefab("ExtraBallParticle");
+        shared.BlastBarrelParticle = Prefab("BlastParticle");
+        shared.BlastObject = Prefab("BlastObject");
+        shared.BlastObject.AddComponent<SphereCollider>();
+        shared.BlastObject.Script<BlastBarrel>();
+        shared.CylinderParticle = Prefab("CanHitParticle");
+        shared.ExtraBallText = Prefab("PlusOneBall");
+        shared.ExtraTimeText = Prefab("PlusFiveSeconds");
+        shared._5MinusText = Prefab("MinusFiveSeconds");
+        shared.TimeUpText = Prefab("TimeUpText");
+        shared._3XBarrel = Prefab("ThreeBarrelsEffect");
+        shared.FloatingPlus5 = Prefab("PlusFive");
+        shared.ExtraBallMaterial = new Material("ExtraBallCanUsed");
+        shared.Hand_Obj = Make("Hand", active: false);
+        shared.FrontPanel3D = Make("FrontPanel3D", active: false);
+        shared.TransparentPanel3D = Make("TransparentPanel3D", active: false);
+        shared.PausePanelAnimator = Make("PausePanel").AddComponent<Animator>();
+        shared.PausePanelAnimClip = Clip("PausePanelIn", 1);
+        shared.FrontPanelClip = Clip("FrontPanel", 1);
+        shared.Pause = new Material("Pause");
+        shared.Resume = new Material("Resume");
+        if (timed) shared.TimerText = Text("Timer").GetComponent<TextMesh>();
+
+        var play = Make("GamePlayController").Script<GamePlayController>();
+        var gameOver = Panel("GameOverPanel");
+        var useExtraBall = Panel("UseExtraBall", gameOver);
+        Set(play, "GameOverPanel", gameOver);
+        Set(play, "UseExtraBallButton", useExtraBall);
+        Set(play, "GOPPanelAnimator", gameOver.GetComponent<Animator>());
+        Set(play, "TryAgainTextAnimator", Make("TryAgainText", parent: gameOver).AddComponent<Animator>());
+        Set(play, "UseExtraBallTextAnimator", useExtraBall.GetComponent<Animator>());
+        Set(play, "BackAnimator", Make("BackButton", parent: gameOver).AddComponent<Animator>());
+        Set(play, "GOPClip", Clip("TryAgainPanelOut", 1));
+        play.PauseButton = pause;
+        Set(play, "Exit_FronPanel", Make("ExitFrontPanel", active: false));
+        Set(play, "Confirmation", Panel("Confirmation"));
+        var instructions = Panel("InstructionPanel");
+        Set(play, "InstructionPanel", instructions);
+        Set(play, "InstructionBlurPanel", Make("InstructionBlurPanel", active: false));
+        Set(play, "InstructionBoard", Make("InstructionBoard", parent: instructions).Body(false));
+        foreach (var name in new[] { "Next", "Previous", "OK" }) Button(name, instructions);
+        Set(play, "instructions", Enumerable.Range(1, 5).Select(i => Make("Instruction" + i, parent: instructions, active: false)).ToArray());
+        Set(play, "instructionText", Enumerable.Range(1, 5).Select(i => Text("InstructionText" + i, instructions, false)).ToArray());
+        Set(play, "StageClearPanel", Panel("StageClearPanel"));
+
+        var spawn = Make("SpawnController").Script<SpawnController>();
+        var ball = Prefab("Ball").Body(false).Look("Ball");
+        ball.tag = "Player";
+        ball.transform.position = new Vector3(0, -2, -5);
+        ball.AddComponent<Animator>();
+        var ballScript = ball.Script<BallController>();
+        Set(ballScript, "Player", ball);
+        Set(ballScript, "TargetPoint", Make("BallTarget", 0, 0, 20).transform);
+        ball.Script<BlastBarrel>();
+        ball.Script<RBController>();
+        spawn.BallPrefab = ball;
+        spawn.LevelIndicatorPrefab = Prefab("LevelIndicator").Look("Level");
+        spawn.LevelIndicatorParent = Make("LevelIndicators", 0, 3, 10);
+        spawn.LevelIndicatorMaterial = Materials("Level1", "Level2", "Level3", "Level4", "Level5");
+        spawn.BarrelsPrefab = new[] { Stack(1, "CanExtraBall"), Stack(2, "CanBlast"), Stack(3, null) };
+        spawn.NormalBarrelPrefab = Barrel("TimelyBarrel_Regular", 1);
+        spawn.BonusBarrelPrefab_TimeBased = new[]
+        {
+            Barrel("ExtraTimeBarrel", 1, typeof(ExtraTime)), Barrel("MinusTimeBarrel", 1, typeof(MinusTime)),
+            Barrel("TimeUpBarrel", 1, typeof(TimeUp)), Barrel("Barrel3x", 1, typeof(Barrel_3x)),
+        };
+        spawn.Barrels_3x = Barrel("TimelyBarrel_Regular_3x", 5);
+        Set(spawn, "FinalBallMaterial", new Material("FinalBall"));
+        Set(spawn, "NormalBallMaterial", new Material("Ball"));
+        Set(spawn, "TimeGPBallMaterial", new Material("TimeBall"));
+        Set(spawn, "BarrelSpawnPoint", Enumerable.Range(1, 4).Select(i => Make("SpawnPoint" + i, i * 2 - 5, 0, 20)).ToArray());
+        Set(spawn, "SmokeEffect", Prefab("Smoke"));
+        Make("BallSpeedManager").Script<BallSpeedManager>();
+        if (timed) Make("TimeController").Script<TimeController>();
+
+        // What balls and cans touch.
+        Make("BallStop", 0, -2, -4).AddComponent<Collider>().tag = "BallStop";
+        Make("ScoreFloor", 0, -3, 20).AddComponent<Collider>().tag = "ScoreFloor";
+        Make("BackWall", 0, 0, 30).Body(false).Script<BallCollision>();
+        Make("Wall", 4, 0, 20).Body(false).tag = "Wall";
+        var scoreBoard = Make("ScoreBoard", 0, 3, 10);
+        scoreBoard.AddComponent<Animator>();
+        scoreBoard.Script<AnimationController>();
     }
 
     static void MainMenu()

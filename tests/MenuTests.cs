@@ -3,8 +3,6 @@ using Xunit;
 
 public class MenuTests : PlayerTest
 {
-    const string Throw = "drag 360 200 360 400";
-
     [Theory]
     [InlineData("Play", "PlayMode")]
     [InlineData("Settings", "Settings")]

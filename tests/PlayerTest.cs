@@ -16,6 +16,7 @@ public abstract class PlayerTest : IDisposable
     protected PlayerTest()
     {
         Console.SetOut(output);
+        UnityEngine.Random.InitState(1);
         Game.Start(prefs);
     }
 
@@ -26,6 +27,11 @@ public abstract class PlayerTest : IDisposable
         foreach (var command in commands) Game.Run(command);
         return output.ToString();
     }
+
+    protected const string Throw = "drag 360 200 360 400";
+
+    /// <summary>Goes from the main menu through the mode select to a gameplay scene, until its ball is ready.</summary>
+    protected string Enter(string modeTarget) => Run(Throw, "hit ball Play", Throw, "hit ball " + modeTarget, "wait 2");
 
     protected static GameObject Find(string name) => Game.Find(name);
     protected static int Count(string name) => Engine.Objects.Count(g => g.name == name);
