@@ -24,6 +24,11 @@ public class TimeController : MonoBehaviour {
     IEnumerator UpdateTimer()
     {
         yield return new WaitForSeconds(2.0f);
+        // A round that is already over keeps its clock and is not ended a second time.
+        if (VariableManager.instance.IsGameOver)
+        {
+            yield break;
+        }
         if (!VariableManager.instance.isPaused)
         {
             // Borrows a minute when the seconds reach zero. Example: 1:00 becomes 0:59.
@@ -83,7 +88,7 @@ public class TimeController : MonoBehaviour {
     public void MinusFiveSeconds()
     {
         // A negative second count borrows a minute. Example: 1:03 minus 5 becomes minutes 0 and
-        // seconds 60 + (-2) = 58, and with minutes now 0 the branch below ends the game.
+        // seconds 60 + (-2) = 58; with no minute left, 0:03 minus 5 stops at 0:00.
         int _ExtraMin = 60;
 
         VariableManager.instance.Seconds -= 5;
@@ -94,26 +99,20 @@ public class TimeController : MonoBehaviour {
             if (VariableManager.instance.minutes > 0)
             {
                 VariableManager.instance.minutes--;
-            }
-
-            else
-            {
-                VariableManager.instance.minutes = 0;
-            }
-
-            // The test comes after the decrement, so borrowing the last minute leads to game over
-            // instead of 0:58.
-            if (VariableManager.instance.minutes > 0)
-            {
                 _ExtraMin += VariableManager.instance.Seconds;
                 VariableManager.instance.Seconds = _ExtraMin;
             }
 
             else
             {
-                GamePlayController.instance.GameOver();
                 VariableManager.instance.Seconds = 0;
             }
+        }
+
+        // A penalty that reaches 0:00 ends the round, as the clock would.
+        if (VariableManager.instance.minutes == 0 && VariableManager.instance.Seconds == 0)
+        {
+            GamePlayController.instance.GameOver();
         }
 
         DisplayTime();
