@@ -30,7 +30,7 @@ public static class Game
             {
                 case "wait/1": Wait(Number(words[1])); break;
                 case "drag/4": Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])); break;
-                case "click/1": Engine.Frame(() => Engine.Send(Find(words[1]), "OnMouseDown")); break;
+                case "click/1": Click(Find(words[1])); break;
                 case "press/1": Press(words[1]); break;
                 case "key/1": Key(words[1]); break;
                 case "background/0": Engine.Frame(() => Broadcast("OnApplicationPause", true)); break;
@@ -84,6 +84,8 @@ public static class Game
         Input.mousePosition = new Vector3(x, y, 0);
         if (ball != null) Engine.Send(ball, message);
     }
+
+    static void Click(GameObject button) => Engine.Frame(() => Engine.Send(button, "OnMouseDown"));
 
     /// <summary>A UI button's click: the public method of the scene's script that has it.</summary>
     static void Press(string method)
