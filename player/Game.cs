@@ -42,7 +42,7 @@ public static class Game
                 default: Console.WriteLine("commands: wait S | drag X1 Y1 X2 Y2 | click NAME | press METHOD | key Escape | background | hit A B | enter A B | show NAME | fields TYPE | prefs"); break;
             }
         }
-        catch (ArgumentException e)
+        catch (Exception e) when (e is ArgumentException || e is FormatException)
         {
             Console.WriteLine(e.Message);
         }
