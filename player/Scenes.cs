@@ -41,9 +41,8 @@ public static class Scenes
     static T Script<T>(this GameObject go) where T : MonoBehaviour, new()
     {
         var script = go.AddComponent<T>();
-        foreach (var f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+        foreach (var f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(Engine.Serialized))
         {
-            if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
             if (f.FieldType == typeof(string)) f.SetValue(script, "");
             else if (f.FieldType.IsArray) f.SetValue(script, Array.CreateInstance(f.FieldType.GetElementType(), 0));
         }

@@ -39,8 +39,8 @@ public class BoardTests : PlayerTest
     [Fact]
     public void PauseStopsTheSpinningBarrelsInTimedMode()
     {
-        Enter("TimeBase_PlayMode");
-        Run("click OK", "wait 0.6", "click Pause");
+        PlayTimed();
+        Run("click Pause");
         var barrel = SpawnController.instance.BarrelClone;
         var turned = barrel.transform.rotation;
         Run("wait 0.5");
@@ -108,8 +108,8 @@ public class BoardTests : PlayerTest
     [Fact]
     public void BackToMainMenuLeavesAtNormalSpeed()
     {
-        Enter("TimeBase_PlayMode");
-        Run("click OK", "wait 0.6", "key Escape", "press BackToMainMenu");
+        PlayTimed();
+        Run("key Escape", "press BackToMainMenu");
         Assert.Equal("MainMenu", Engine.scene);
         Assert.Equal(1f, Time.timeScale);
     }
@@ -123,8 +123,7 @@ public class BoardTests : PlayerTest
         Assert.False(Shared.IsConfirmationOpened);
 
         Run("press BackToMainMenu", "wait 0.1");
-        Enter("TimeBase_PlayMode");
-        Run("click OK", "wait 0.6", Throw);
+        PlayTimed();
         Object.Instantiate(SpawnController.instance.BonusBarrelPrefab_TimeBased.First(b => b.name == "TimeUpBarrel"));
         Run("hit ball TimeUpBarrel(Clone)", "key Escape");
         Assert.True(Shared.IsGameOver);

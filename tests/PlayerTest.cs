@@ -33,6 +33,13 @@ public abstract class PlayerTest : IDisposable
     /// <summary>Goes from the main menu through the mode select to a gameplay scene, until its ball is ready.</summary>
     protected string Enter(string modeTarget) => Run(Throw, "hit ball Play", Throw, "hit ball " + modeTarget, "wait 2");
 
+    /// <summary>Enters timed mode, closes the instructions that the first round opens and throws a ball.</summary>
+    protected string PlayTimed()
+    {
+        string output = Enter("TimeBase_PlayMode");
+        return output + Run("click OK", "wait 0.6", Throw);
+    }
+
     protected static GameObject Find(string name) => Game.Find(name);
     protected static int Count(string name) => Engine.Objects.Count(g => g.name == name);
 

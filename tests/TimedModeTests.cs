@@ -7,13 +7,6 @@ public class TimedModeTests : PlayerTest
     static VariableManager Shared => VariableManager.instance;
     static string Timer => Shared.TimerText.text;
 
-    /// <summary>Enters timed mode and closes the instructions that the first round opens.</summary>
-    string Play()
-    {
-        string output = Enter("TimeBase_PlayMode");
-        return output + Run("click OK", "wait 0.6", Throw);
-    }
-
     static void SetClock(int minutes, int seconds)
     {
         Shared.minutes = minutes;
@@ -65,7 +58,7 @@ public class TimedModeTests : PlayerTest
     [Fact]
     public void BarrelsAppearWithSmokeAtAnotherPointEveryThreeToFiveSeconds()
     {
-        Play();
+        PlayTimed();
         var points = SpawnController.instance.GetType().GetField("BarrelSpawnPoint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
             .GetValue(SpawnController.instance) as GameObject[];
         int barrels() => Engine.Objects.Count(g => g.GetComponent<HitController>() != null);
@@ -93,7 +86,7 @@ public class TimedModeTests : PlayerTest
     public void RegularBarrelScoresOnceRaisesTheMultiplierAndAMissResetsIt()
     {
         PlayerPrefs.SetInt("High Score Time Based", 5);
-        Play();
+        PlayTimed();
         var regular = SpawnController.instance.NormalBarrelPrefab;
         HitTwice(regular);
         Assert.Equal(1, Shared.GameplayScore);
@@ -127,7 +120,7 @@ public class TimedModeTests : PlayerTest
     [Fact]
     public void ExtraTimeAddsFiveSecondsOnceAndMinusTimeTakesFiveOnce()
     {
-        Play();
+        PlayTimed();
         SetClock(0, 57);
         HitTwice(Bonus("ExtraTimeBarrel"));
         Assert.Equal("01:02", Timer);
@@ -141,7 +134,7 @@ public class TimedModeTests : PlayerTest
     [Fact]
     public void PenaltyBelowTheLastSecondsEndsTheRoundOnceAtZero()
     {
-        Play();
+        PlayTimed();
         SetClock(0, 3);
         HitTwice(Bonus("MinusTimeBarrel"));
         Assert.True(Shared.IsGameOver);
@@ -154,7 +147,7 @@ public class TimedModeTests : PlayerTest
     [Fact]
     public void TimeUpEndsTheRoundAtOnceAndOnlyOnce()
     {
-        Play();
+        PlayTimed();
         HitTwice(Bonus("TimeUpBarrel"));
         Assert.Equal("00:00", Timer);
         Assert.True(Shared.IsGameOver);
@@ -164,7 +157,7 @@ public class TimedModeTests : PlayerTest
     [Fact]
     public void ThreeBarrelPickupBringsThreeBarrelsAndHoldsTheRegularOnesBack()
     {
-        Play();
+        PlayTimed();
         HitTwice(Bonus("Barrel3x"));
         Assert.Equal(3, Count("TimelyBarrel_Regular_3x(Clone)"));
         Assert.True(Shared.Barrel3XGenerated);
