@@ -13,8 +13,9 @@ public class ExtraBallCanHitController : MonoBehaviour {
         {
             AchieveExtraBall();
         }
-        // A hit from the last ball is also counted, and its tag is reset to "Player".
-        if (target.gameObject.CompareTag("FinalPlayer"))
+        // A hit from the last ball on an unused can is also counted, and its tag is reset to
+        // "Player".
+        if (target.gameObject.CompareTag("FinalPlayer") && !ExtraBallAchieved)
         {
             AchieveExtraBall();
             // If the extra ball arrives while only one ball counted, a new ball is spawned so play

@@ -100,9 +100,9 @@ public class GamePlayController : MonoBehaviour
     /// <summary>
     /// Going to the background pauses the game unless another overlay already holds the game.
     /// </summary>
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
-        if(!VariableManager.instance.IsGameOver && !VariableManager.instance.IsStageClear && !VariableManager.instance.IsConfirmationOpened)
+        if(pauseStatus && !VariableManager.instance.IsGameOver && !VariableManager.instance.IsStageClear && !VariableManager.instance.IsConfirmationOpened)
         {
             PauseGame(PauseButton);
         }
@@ -158,6 +158,7 @@ public class GamePlayController : MonoBehaviour
     {
         InstructionBlurPanel.SetActive(false);
         instructions[instructionCount].SetActive(false);
+        instructionText[instructionCount].SetActive(false);
         InstructionPanel.GetComponent<Animator>().Play("MainInstructionPanelOut");
         SoundManager.instance.Sounds[1].Play();
         SoundManager.instance.Sounds[11].PlayOneShot(SoundManager.instance.PauseClip[1]);

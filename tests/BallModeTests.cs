@@ -91,6 +91,11 @@ public class BallModeTests : PlayerTest
         Run(Throw, "hit ball CanExtraBall", "hit ball CanExtraBall");
         Assert.Equal(5, Counters.NumberOfBalls);
         Assert.Equal("ExtraBallCanUsed", Find("CanExtraBall").GetComponent<Renderer>().sharedMaterial.name);
+
+        Run(Throw, Throw, Throw, Throw, Throw, "hit ball CanExtraBall");
+        Assert.Equal("FinalPlayer", Find("ball").tag);
+        Run("wait 2", "hit ball BackWall", "wait 0.1");
+        Assert.True(Shared.IsGameOver);
     }
 
     [Fact]

@@ -55,7 +55,11 @@ public class BoardTests : PlayerTest
     public void BackgroundPausesUnlessAnOverlayHoldsTheGame()
     {
         PlayBallMode();
+        void Return() => Engine.Frame(() => { foreach (var go in Engine.Objects.ToList()) Engine.Send(go, "OnApplicationPause", false); });
+        Return();
+        Assert.False(Shared.IsPausePanelOpened);
         Run("background");
+        Return();
         Assert.True(Shared.IsPausePanelOpened);
         Assert.Equal(1, Count("Resume"));
 
@@ -151,6 +155,10 @@ public class BoardTests : PlayerTest
         Run("wait 0.2");
         Assert.False(Shared.isPaused);
         Assert.False(Engine.Objects.First(g => g.name == "InstructionPanel").activeSelf);
+
+        Run("click Pause", "click Information");
+        Assert.True(Find("InstructionText1").activeSelf);
+        Assert.False(Engine.Objects.First(g => g.name == "InstructionText3").activeSelf);
     }
 
     [Fact]
