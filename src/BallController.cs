@@ -101,11 +101,11 @@ public class BallController : MonoBehaviour
         // Rotate the object based on its horizontal movement
         if (transform.position.x < TempX)
         {
-            transform.Rotate(transform.rotation.x, transform.rotation.y, 4); // Rotate clockwise when moving left
+            transform.Rotate(0, 0, 4); // Rotate clockwise when moving left
         }
         else if (transform.position.x > TempX)
         {
-            transform.Rotate(transform.rotation.x, transform.rotation.y, -4); // Rotate counter-clockwise when moving right
+            transform.Rotate(0, 0, -4); // Rotate counter-clockwise when moving right
         }
 
         TempX = transform.position.x; // Update TempX to the current X position

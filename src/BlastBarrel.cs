@@ -10,7 +10,7 @@ public class BlastBarrel : MonoBehaviour
             GameObject BlastingObject = Instantiate(VariableManager.instance.BlastObject, target.transform.position, Quaternion.identity);
             // Each blast gets a random reach between 0.9 and 2 units.
             BlastingObject.GetComponent<SphereCollider>().radius = Random.Range(0.9f, 2f);
-            GameObject BlastParticle = Instantiate(VariableManager.instance.BlastBarrelParticle, transform.position, Quaternion.identity);
+            GameObject BlastParticle = Instantiate(VariableManager.instance.BlastBarrelParticle, target.transform.position, Quaternion.identity);
 
             // The barrel is detached at once because Destroy only takes effect at the end of the
             // frame.

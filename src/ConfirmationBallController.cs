@@ -72,11 +72,11 @@ public class ConfirmationBallController : MonoBehaviour
 			// like it is rolling.
 			if (transform.position.x < TempX)
 			{
-				transform.Rotate(transform.rotation.x, transform.rotation.y, 4f);
+				transform.Rotate(0, 0, 4f);
 			}
 			else if (transform.position.x > TempX)
 			{
-				transform.Rotate(transform.rotation.x, transform.rotation.y, -4);
+				transform.Rotate(0, 0, -4);
 			}
 			TempX = transform.position.x;
 			if (Input.mousePosition.y > InitialMousePosY)

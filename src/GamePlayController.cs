@@ -263,7 +263,7 @@ public class GamePlayController : MonoBehaviour
     public void StageClear()
     {
         // Any open pause panel is closed so stage clear is not shown under it.
-        if(VariableManager.instance.isPaused)
+        if(VariableManager.instance.IsPausePanelOpened)
         {
             ResumeGame(PauseButton);
         }

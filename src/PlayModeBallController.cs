@@ -93,11 +93,11 @@ public class PlayModeBallController : MonoBehaviour
             // tilt.
             if (transform.position.x < TempX)
             {
-                transform.Rotate(transform.rotation.x, transform.rotation.y, 4);
+                transform.Rotate(0, 0, 4);
             }
             else if (transform.position.x > TempX)
             {
-                transform.Rotate(transform.rotation.x, transform.rotation.y, -4);
+                transform.Rotate(0, 0, -4);
             }
             TempX = transform.position.x;
 

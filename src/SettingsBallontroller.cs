@@ -93,11 +93,11 @@ public class SettingsBallontroller : MonoBehaviour
             // Each drag frame rolls the ball 4 degrees about z toward the side it moved.
             if (transform.position.x < TempX)
             {
-                transform.Rotate(transform.rotation.x, transform.rotation.y, 4);
+                transform.Rotate(0, 0, 4);
             }
             else if (transform.position.x > TempX)
             {
-                transform.Rotate(transform.rotation.x, transform.rotation.y, -4);
+                transform.Rotate(0, 0, -4);
             }
             TempX = transform.position.x;
 

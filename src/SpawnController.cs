@@ -346,6 +346,7 @@ public class SpawnController : MonoBehaviour {
                 {
                     _y++;
                 }
+                LastBarrelNumber = _y;
             }
 
             else
