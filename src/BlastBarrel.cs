@@ -19,6 +19,13 @@ public class BlastBarrel : MonoBehaviour
             TheGameController.instance.NumberOfBarrels--;
             TheGameController.instance.TotalBarrels--;
             SpawnController.instance.ResetRBArray();
+            // A blown last barrel clears the stage as a fallen one does; the scene's spawner runs
+            // the wait, as this object may be gone by then.
+            if (TheGameController.instance.NumberOfBarrels == 0)
+            {
+                SoundManager.instance.Sounds[7].PlayOneShot(SoundManager.instance.LevelCompleteClip[Random.Range(0, 3)]);
+                SpawnController.instance.StartCoroutine(HitController.WaitToLoadNewBarrels());
+            }
             VariableManager.instance.GameplayScore++;
             VariableManager.instance.ScoreText.GetComponent<TextMesh>().text = string.Empty+VariableManager.instance.GameplayScore;
             // The high score is saved on every blast that beats it. The banner and sound play only

@@ -206,7 +206,7 @@ public class HitController : MonoBehaviour {
     /// The delay lets the level complete sound and falling barrels play out before the stage clear
     /// screen.
     /// </summary>
-    IEnumerator WaitToLoadNewBarrels()
+    public static IEnumerator WaitToLoadNewBarrels()
     {
         yield return new WaitForSeconds(1.5f);
         SpawnController.instance.DestroyBarrel(SpawnController.instance.BarrelClone);

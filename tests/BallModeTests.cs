@@ -119,6 +119,17 @@ public class BallModeTests : PlayerTest
     }
 
     [Fact]
+    public void BlastingTheLastStandingCanClearsTheStage()
+    {
+        Enter("BallBase_PlayMode");
+        Run(Throw);
+        ClearStage();
+        string output = Run("enter Can1 ScoreFloor", "enter Can2 ScoreFloor", Throw, "hit ball CanBlast", "wait 2");
+        Assert.Contains("sound Sounds[7]", output);
+        Assert.True(Find("StageClearPanel").activeSelf);
+    }
+
+    [Fact]
     public void ClearedStackShowsStageClearAndTheNextStackRaisesOrResetsTheMultiplier()
     {
         Enter("BallBase_PlayMode");
