@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Replays the side camera animations every six seconds from the start of the scene.
+/// Replays the side camera animations in turn, one every six seconds, from the start of the scene.
 /// </summary>
 public class CameraMove : MonoBehaviour
 {
@@ -14,6 +14,7 @@ public class CameraMove : MonoBehaviour
     float smoothspeed = 0.125f;
     Vector3 CameraOffset = new Vector3(0, 1, -9);
     float speed = 0.125f;
+    bool rightSideNext;
     void Start()
     {
         InvokeRepeating("_play", 0, 6);
@@ -21,9 +22,9 @@ public class CameraMove : MonoBehaviour
     }
     void _play()
     {
-        // The second Play call in the same frame replaces the first on the same layer.
-        GetComponent<Animator>().Play("LeftSideCameraMove");
-        GetComponent<Animator>().Play("RightSideCameraMove");
+        // A second Play call in the same frame would replace the first on the same layer, so each replay plays the other side.
+        GetComponent<Animator>().Play(rightSideNext ? "RightSideCameraMove" : "LeftSideCameraMove");
+        rightSideNext = !rightSideNext;
     }
     
 }
