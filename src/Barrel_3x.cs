@@ -25,7 +25,7 @@ public class Barrel_3x : MonoBehaviour {
             BarrelGenerated = true;
             GameObject clone;
             // The effect object is removed after one and a half seconds.
-            clone = Instantiate(VariableManager.instance._3XBarrel, transform.position, Quaternion.identity) as GameObject;
+            clone = Instantiate(VariableManager.instance._3XBarrel, transform.position, Quaternion.identity);
             Destroy(clone, 1.5f);
             SpawnController.instance.Generate3XBarrels();
         }

@@ -37,10 +37,10 @@ public class ExtraBallCanHitController : MonoBehaviour {
             ExtraBallAchieved = true;
             GetComponent<Renderer>().sharedMaterial = VariableManager.instance.ExtraBallMaterial;
             GameObject clone;
-            clone = Instantiate(VariableManager.instance.ExtraBallParticle, transform.position, Quaternion.identity) as GameObject;
+            clone = Instantiate(VariableManager.instance.ExtraBallParticle, transform.position, Quaternion.identity);
             Destroy(clone, 2f);
             GameObject clone1;
-            clone1 = Instantiate(VariableManager.instance.ExtraBallText, transform.position, Quaternion.identity) as GameObject;
+            clone1 = Instantiate(VariableManager.instance.ExtraBallText, transform.position, Quaternion.identity);
             Destroy(clone1, 1.5f);
             TheGameController.instance.NumberOfBalls++;
             // LeftBallMaterial is indexed by ball count, so counts above five keep the previous

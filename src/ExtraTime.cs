@@ -23,7 +23,7 @@ public class ExtraTime : MonoBehaviour {
             SoundManager.instance.Sounds[5].Play();
             ExtraTimeAchieved = true;
             GameObject clone;
-            clone = Instantiate(VariableManager.instance.ExtraTimeText, transform.position, Quaternion.identity) as GameObject;
+            clone = Instantiate(VariableManager.instance.ExtraTimeText, transform.position, Quaternion.identity);
             Destroy(clone, 1.5f);
             TimeController.instance.AddExtraSeconds();
         }

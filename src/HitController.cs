@@ -52,7 +52,7 @@ public class HitController : MonoBehaviour {
 
                 }
                 GameObject clone;
-                clone = Instantiate(VariableManager.instance.CylinderParticle, target.transform.position, Quaternion.identity) as GameObject;
+                clone = Instantiate(VariableManager.instance.CylinderParticle, target.transform.position, Quaternion.identity);
                 Destroy(clone, 1.5f);
             }
             if (TheGameController.instance.LoadedScene.Equals("GamePlay_TimeBased"))
@@ -69,7 +69,7 @@ public class HitController : MonoBehaviour {
                         if (Score == 5)
                         {
                             GameObject clone1;
-                            clone1 = Instantiate(VariableManager.instance.FloatingPlus5, transform.position, Quaternion.identity) as GameObject;
+                            clone1 = Instantiate(VariableManager.instance.FloatingPlus5, transform.position, Quaternion.identity);
                             Destroy(clone1, 1.5f);
                         }
                         // Points are the barrel's Score times the current multiplier, e.g. 5 at
@@ -108,7 +108,7 @@ public class HitController : MonoBehaviour {
                         GetComponent<Rigidbody>().AddForce(-Vector3.up * 500f);
                         Destroy(gameObject);
                         GameObject clone;
-                        clone = Instantiate(VariableManager.instance.BlastBarrelParticle, transform.position, Quaternion.identity) as GameObject;
+                        clone = Instantiate(VariableManager.instance.BlastBarrelParticle, transform.position, Quaternion.identity);
                         Destroy(clone, 3f);
                     }
                 }
@@ -120,7 +120,7 @@ public class HitController : MonoBehaviour {
                     GetComponent<Rigidbody>().AddForce(-Vector3.up * 500f);
                     Destroy(gameObject);
                     GameObject clone;
-                    clone = Instantiate(VariableManager.instance.BlastBarrelParticle, transform.position, Quaternion.identity) as GameObject;
+                    clone = Instantiate(VariableManager.instance.BlastBarrelParticle, transform.position, Quaternion.identity);
                     Destroy(clone, 3f);
                 }
             }

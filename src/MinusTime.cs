@@ -23,7 +23,7 @@ public class MinusTime : MonoBehaviour {
             SoundManager.instance.Sounds[14].Play();
             TimeMinus = true;
             GameObject clone;
-            clone = Instantiate(VariableManager.instance._5MinusText, transform.position, Quaternion.identity) as GameObject;
+            clone = Instantiate(VariableManager.instance._5MinusText, transform.position, Quaternion.identity);
             Destroy(clone, 1.5f);
             TimeController.instance.MinusFiveSeconds();
         }

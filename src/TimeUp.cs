@@ -23,7 +23,7 @@ public class TimeUp : MonoBehaviour {
             SoundManager.instance.Sounds[15].Play();
             TimeUpVariable = true;
             GameObject clone;
-            clone = Instantiate(VariableManager.instance.TimeUpText, transform.position, Quaternion.identity) as GameObject;
+            clone = Instantiate(VariableManager.instance.TimeUpText, transform.position, Quaternion.identity);
             Destroy(clone, 1.5f);
             TimeController.instance.TimeOver();
         }
