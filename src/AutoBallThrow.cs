@@ -24,21 +24,21 @@ public class AutoBallThrow : MonoBehaviour
 
     void BallThrow()
     {
-        var ObjTeG1 = Instantiate(PlayerPrefab, SpwanPoint.transform.position, transform.rotation);
+        var ball = Instantiate(PlayerPrefab, SpwanPoint.transform.position, transform.rotation);
         // LeanTween moves the ball to the target over 0.8 seconds while the rigidbody also gets a
         // forward speed of 25.
-        LeanTween.move(ObjTeG1, TargetPoint.transform.position, 0.8f);
-        ObjTeG1.GetComponent<Rigidbody>().velocity = ObjTeG1.transform.forward * 25;
+        LeanTween.move(ball, TargetPoint.transform.position, 0.8f);
+        ball.GetComponent<Rigidbody>().velocity = ball.transform.forward * 25;
         StartCoroutine(SetGravity());
-        Destroy(ObjTeG1, 6f);
+        Destroy(ball, 6f);
         _Camera_anim.StopPlayback();
     }
 
     void Barrle()
     {
-        var ObjTeG1 = Instantiate(BarrelsPrefab);
+        var barrels = Instantiate(BarrelsPrefab);
         StartCoroutine(SetGravity());
-        Destroy(ObjTeG1, 6f);
+        Destroy(barrels, 6f);
     }
 
     IEnumerator SetGravity()
