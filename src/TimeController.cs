@@ -63,8 +63,7 @@ public class TimeController : MonoBehaviour {
     // Display Minutes:Seconds 
     void DisplayTime()
     {
-        String _timer = String.Format("{0:00}:{1:00}", VariableManager.instance.minutes, VariableManager.instance.Seconds);
-        VariableManager.instance.TimerText.text = _timer;
+        VariableManager.instance.TimerText.text = String.Format("{0:00}:{1:00}", VariableManager.instance.minutes, VariableManager.instance.Seconds);
     }
 
 
